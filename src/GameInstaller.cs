@@ -1,0 +1,34 @@
+using UnityEngine;
+using Zenject;
+
+/// <summary>
+/// Scene installer for the match scene: audio players by id, plus GameManager with these settings.
+/// </summary>
+public class GameInstaller : MonoInstaller<GameInstaller>
+{
+    public Settings _settings;
+
+
+
+    public override void InstallBindings()
+    {
+        Container.Bind<AudioPlayer>().WithId(AudioPlayers.Music).FromInstance(_settings.musicPlayer);
+        Container.Bind<AudioPlayer>().WithId(AudioPlayers.Sound).FromInstance(_settings.soundPlayer);
+        // Binding interfaces as well lets Zenject call Initialize and Dispose on GameManager.
+        Container.BindInterfacesAndSelfTo<GameManager>().AsSingle().WithArguments(_settings);
+    }
+
+
+
+
+    [System.Serializable]
+    public class Settings
+    {
+        public AudioPlayer musicPlayer;
+        public AudioPlayer soundPlayer;
+        /// <summary>
+        /// Match length in seconds.
+        /// </summary>
+        public int time = 180;
+    }
+}

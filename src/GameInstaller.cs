@@ -14,6 +14,8 @@ public class GameInstaller : MonoInstaller<GameInstaller>
     {
         Container.Bind<AudioPlayer>().WithId(AudioPlayers.Music).FromInstance(_settings.musicPlayer);
         Container.Bind<AudioPlayer>().WithId(AudioPlayers.Sound).FromInstance(_settings.soundPlayer);
+        Container.BindMemoryPool<Player, Player.Pool>().WithInitialSize(1).FromComponentInNewPrefab(_settings.prefab_Player).UnderTransformGroup("_Players");
+        Container.BindMemoryPool<Enemy, Enemy.Pool>().WithInitialSize(_settings.enemyCount).FromComponentInNewPrefab(_settings.prefab_Enemy).UnderTransformGroup("_Enemys");
         // Binding interfaces as well lets Zenject call Initialize and Dispose on GameManager.
         Container.BindInterfacesAndSelfTo<GameManager>().AsSingle().WithArguments(_settings);
     }
@@ -30,5 +32,8 @@ public class GameInstaller : MonoInstaller<GameInstaller>
         /// Match length in seconds.
         /// </summary>
         public int time = 180;
+        public GameObject prefab_Player;
+        public GameObject prefab_Enemy;
+        public int enemyCount;
     }
 }

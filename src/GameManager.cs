@@ -78,7 +78,7 @@ public class GameManager : IInitializable, IDisposable
         
         // ReactiveProperty only notifies on a change, so setting the state to the value it already
         // holds fires nothing.
-        _Game.rxState.Value = _Global.IsFirstTime ? GameState.Start : GameState.Pause;
+        _Game.rxState.Value = _Global.IsFirstTime ? GameState.Tutorial : GameState.Prepare;
     }
 
 

@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using UniRx;
 
-/// <summary>
-/// The order is Prepare, Start, Pause, Play, End; the default value of rxState is Prepare.
-/// </summary>
-public enum GameState { Prepare, Start, Pause, Play, End };
-
-
 public class Model_Game : IDisposable
 {
     public int score;

@@ -53,15 +53,13 @@ public class Panel_Shop : MonoBehaviour {
         }
         else
         {
-            // Every avatar that is not owned costs a flat 100 here; the shown price text is not
-            // used for the check.
-            if (_Global.rxCoins.Value < 100)
+            if (_Global.rxCoins.Value < _Inventory.Avatars[index].price)
             {
                 popup.Open();
             }
             else
             {
-                _Global.rxCoins.Value -= 100;
+                _Global.rxCoins.Value -= _Inventory.Avatars[index].price;
                 _Global.rxAvatar.Value = _Inventory.Avatars[index].Name;
                 // Ownership is marked by Num = 1; RefreshView then moves the selection marker and
                 // hides the price.

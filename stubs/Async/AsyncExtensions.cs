@@ -1,0 +1,25 @@
+// Stand-in for the async/await helpers for Unity: await a WaitForSeconds or an IEnumerator (via UniRx's CoroutineAsyncBridge), and Task.WrapErrors.
+using System;
+using System.Collections;
+using System.Threading.Tasks;
+using UniRx;
+using UnityEngine;
+
+public static class AsyncExtensions
+{
+    public static CoroutineAsyncBridge GetAwaiter(this WaitForSeconds wait) => CoroutineAsyncBridge.Start(wait);
+
+    public static CoroutineAsyncBridge GetAwaiter(this IEnumerator coroutine) => CoroutineAsyncBridge.Start(coroutine);
+
+    public static async void WrapErrors(this Task task)
+    {
+        try
+        {
+            await task;
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
+    }
+}

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Zenject;
 
@@ -41,7 +40,7 @@ public static class Program
             }
             catch (Exception e)
             {
-                Console.WriteLine("  ? " + e.Message);
+                Console.WriteLine("  ? " + (e is IndexOutOfRangeException ? "missing argument" : e.Message));
             }
         }
         return 0;
@@ -67,7 +66,6 @@ public static class Program
                 break;
             case "touch": Host.Touch(Collider(p[1]), Collider(p[2])); break;
             case "leave": Host.Leave(Collider(p[1]), Collider(p[2])); break;
-            case "ad": Advertisement.SetReady("rewardedVideo", Enum.Parse<ShowResult>(p[1])); break;
             case "show": Show(); break;
             default: Console.WriteLine("  ? unknown command: " + p[0]); break;
         }
@@ -86,7 +84,7 @@ public static class Program
             var s = "";
             var text = go.GetComponent<Text>();
             if (text)
-                s += $" text \"{text.text}\"";
+                s += $" text \"{text.text}\"" + (text.color != Color.white ? $" color ({text.color.r:0.##}, {text.color.g:0.##}, {text.color.b:0.##})" : "");
             var image = go.GetComponent<Image>();
             if (image)
                 s += " image " + Name(image.sprite) + (image.fillAmount != 1f ? $" fill {image.fillAmount:0.##}" : "") + (image.enabled ? "" : " (disabled)");
@@ -112,8 +110,8 @@ public static class Program
                 s += " sprite " + Name(renderer.sprite) + " at " + V(t.position);
                 if (renderer.flipX)
                     s += " flipX";
-                if (Mathf.Abs(t.eulerAngles.z) > 0.5f)
-                    s += $" angle {t.eulerAngles.z:0}";
+                if (t.up != Vector3.up)
+                    s += " up " + V(t.up);
                 if (t.localScale.x != 1f)
                     s += $" scale {t.localScale.x:0.##}";
                 if (renderer.color.a != 1f)

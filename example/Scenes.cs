@@ -17,7 +17,7 @@ public static class Scenes
     {
         Host.Reset();
         Host.BeginScene();
-        Camera();
+        MainCamera();
         var scene = Obj("SceneContext", null, typeof(SceneContext), typeof(LobbyInstaller));
         scene.GetComponent<LobbyInstaller>()._settings = new LobbyInstaller.Settings
         {
@@ -71,8 +71,7 @@ public static class Scenes
     {
         Host.Reset();
         Host.BeginScene();
-        var camera = Camera();
-        camera.AddComponent<FollowTarget>().lerp = 5f;
+        MainCamera().AddComponent<FollowTarget>().lerp = 5f;
         var scene = Obj("SceneContext", null, typeof(SceneContext), typeof(GameInstaller), typeof(PropInstaller));
         scene.GetComponent<GameInstaller>()._settings = new GameInstaller.Settings
         {
@@ -120,6 +119,7 @@ public static class Scenes
             row.text_Score = T("text_Score", row.transform, "");
         }
 
+        // The panel is its own popup: Popup.Open() activates the popup's object, and OnEnable fills the panel.
         var settle = Obj("Panel_Settle", canvas, typeof(Popup), typeof(Panel_Settle)).GetComponent<Panel_Settle>();
         var p = settle.transform;
         settle.popup = settle.GetComponent<Popup>();
@@ -190,7 +190,7 @@ public static class Scenes
 
     static SpriteAtlas Atlas(IEnumerable<string> names) => new SpriteAtlas(names.Select(n => new Sprite(n)).ToArray());
 
-    static GameObject Camera()
+    static GameObject MainCamera()
     {
         var camera = Obj("Main Camera", null, typeof(Camera));
         camera.tag = "MainCamera";

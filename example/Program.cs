@@ -26,6 +26,8 @@ public static class Program
             context.Run();
         else
             Host.Wake();
+        // Unity shows the first frame before a person can act, and each action below takes a frame.
+        Host.Frame();
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -67,8 +69,10 @@ public static class Program
             case "touch": Host.Touch(Collider(p[1]), Collider(p[2])); break;
             case "leave": Host.Leave(Collider(p[1]), Collider(p[2])); break;
             case "show": Show(); break;
-            default: Console.WriteLine("  ? unknown command: " + p[0]); break;
+            default: Console.WriteLine("  ? unknown command: " + p[0]); return;
         }
+        if (p[0] != "wait" && p[0] != "show")
+            Host.Frame();
     }
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);

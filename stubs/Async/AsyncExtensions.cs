@@ -1,5 +1,4 @@
 // Stand-in for the async/await helpers for Unity: await a WaitForSeconds or an IEnumerator (via UniRx's CoroutineAsyncBridge), and Task.WrapErrors.
-using System;
 using System.Collections;
 using System.Threading.Tasks;
 using UniRx;
@@ -11,15 +10,6 @@ public static class AsyncExtensions
 
     public static CoroutineAsyncBridge GetAwaiter(this IEnumerator coroutine) => CoroutineAsyncBridge.Start(coroutine);
 
-    public static async void WrapErrors(this Task task)
-    {
-        try
-        {
-            await task;
-        }
-        catch (Exception e)
-        {
-            Debug.LogException(e);
-        }
-    }
+    public static void WrapErrors(this Task task) =>
+        task.ContinueWith(t => Debug.LogException(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
 }

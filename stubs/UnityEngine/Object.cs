@@ -30,8 +30,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => o != null;
 
         public static void Destroy(Object obj) => Host.Destroy(obj);
-        public static void Destroy(Object obj, float t) => Host.After(t, () => Host.Destroy(obj));
-        public static void DestroyImmediate(Object obj) => Host.Destroy(obj);
         public static void DontDestroyOnLoad(Object target) { }
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
@@ -64,8 +62,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -92,8 +88,6 @@ namespace UnityEngine
             active = value;
             Host.Sync(this);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -144,12 +138,9 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -184,7 +175,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, routine);
         public void StopAllCoroutines() => Host.StopCoroutines(this, null);
         public void Invoke(string methodName, float time) => Host.After(time, () => { if (this != null) Host.Send(this, methodName); }, this);
-        public void CancelInvoke() => Host.StopCoroutines(this, null, true);
     }
 
     public class ScriptableObject : Object
@@ -201,14 +191,9 @@ namespace UnityEngine
         public Vector3 position { get; set; }
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Vector3 localPosition { get => position; set => position = value; }
-        public Quaternion localRotation { get => rotation; set => rotation = value; }
         public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
@@ -224,9 +209,7 @@ namespace UnityEngine
         }
 
         public void Rotate(float x, float y, float z) => rotation = rotation * Quaternion.Euler(x, y, z);
-        public void Rotate(Vector3 euler) => Rotate(euler.x, euler.y, euler.z);
         public void Translate(Vector3 v) => position += rotation * v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -14,9 +14,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)timeAsDouble;
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedTime => time;
-        public static float fixedDeltaTime => deltaTime;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float frame)
@@ -50,7 +48,6 @@ namespace UnityEngine
         public static Vector3 mousePosition => Vector3.zero;
         public static int touchCount => 0;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButton(int button) => false;
 
@@ -80,7 +77,6 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isPlaying => true;
-        public static bool isEditor => false;
     }
 
     public static class Debug
@@ -109,7 +105,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void SetInt(string key, int value) => Set(key, value.ToString());
         public static void SetString(string key, string value) => Set(key, value);
 

@@ -61,10 +61,7 @@ public static class Scenes
         panel.popup = Obj("Popup", p, typeof(Popup), typeof(Text)).GetComponent<Popup>();
         panel.popup.GetComponent<Text>().text = "Not enough coins";
 
-        var context = scene.GetComponent<SceneContext>();
-        context.Installers.Add(scene.GetComponent<LobbyInstaller>());
-        context.ScriptableObjectInstallers.AddRange(Assets(false));
-        return context;
+        return Context(scene, false);
     }
 
     public static SceneContext Game()
@@ -146,11 +143,7 @@ public static class Scenes
         foreach (var control in Controls)
             Obj(control, null);
 
-        var context = scene.GetComponent<SceneContext>();
-        context.Installers.Add(scene.GetComponent<GameInstaller>());
-        context.Installers.Add(scene.GetComponent<PropInstaller>());
-        context.ScriptableObjectInstallers.AddRange(Assets(true));
-        return context;
+        return Context(scene, true);
     }
 
     public static void Demo()
@@ -166,6 +159,14 @@ public static class Scenes
         Host.Reset();
         Host.BeginScene();
         Obj("Test", null, typeof(Test));
+    }
+
+    static SceneContext Context(GameObject scene, bool game)
+    {
+        var context = scene.GetComponent<SceneContext>();
+        context.Installers.AddRange(scene.GetComponents<MonoInstaller>());
+        context.ScriptableObjectInstallers.AddRange(Assets(game));
+        return context;
     }
 
     static List<ScriptableObjectInstaller> Assets(bool game)
@@ -200,7 +201,6 @@ public static class Scenes
     static AudioPlayer Music(string clip)
     {
         var player = Obj("MusicPlayer", null, typeof(AudioSource), typeof(AudioPlayer));
-        player.GetComponent<AudioSource>().loop = true;
         player.GetComponent<AudioPlayer>().clips = new[] { new AudioClip(clip) };
         return player.GetComponent<AudioPlayer>();
     }

@@ -15,7 +15,6 @@ namespace UnityEngine
         readonly int id = ++nextId;
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name;
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => id;
@@ -32,16 +31,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Host.Destroy(obj);
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            if (original is GameObject go)
-                return (T)(Object)Host.Clone(go, parent);
-            if (original is Component c)
-                return (T)(Object)Host.Clone(c.gameObject, parent).GetComponent(c.GetType());
-            return (T)((Object)original).MemberwiseClone();
-        }
+        public static GameObject Instantiate(GameObject original, Transform parent) => Host.Clone(original, parent);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>(false).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
@@ -60,7 +50,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject(string name, params Type[] components)
         {
@@ -174,7 +163,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, routine);
         public void StopAllCoroutines() => Host.StopCoroutines(this, null);
-        public void Invoke(string methodName, float time) => Host.After(time, () => { if (this != null) Host.Send(this, methodName); }, this);
+        public void Invoke(string methodName, float time) => Host.After(time, () => Host.Send(this, methodName), this);
     }
 
     public class ScriptableObject : Object
@@ -193,7 +182,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
@@ -238,6 +226,4 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class DisallowMultipleComponent : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
 }

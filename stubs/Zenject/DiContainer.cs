@@ -104,7 +104,6 @@ namespace Zenject
             return p;
         }
 
-        public T Resolve<T>() => (T)Resolve(typeof(T));
 
         public object Resolve(Type type, object id = null)
         {

@@ -13,7 +13,6 @@ namespace Zenject
 
         public int NumTotal { get; private set; }
         public int NumInactive => _inactive.Count;
-        public int NumActive => NumTotal - NumInactive;
 
         internal void Fill(Func<TValue> make, Transform group, int size)
         {

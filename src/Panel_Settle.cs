@@ -37,8 +37,8 @@ public class Panel_Settle : MonoBehaviour
                     break;
                 case GameState.End:
                     text_Score.text = _Game.score.ToString();
-                    // The best score is updated before popup.Open, so the later comparison in
-                    // Start can show the best-score mark on a tie.
+                    // The best score is updated before popup.Open, so the comparison in OnEnable
+                    // can show the best-score mark on a tie.
                     if (_Game.score > _Global.BestScore)
                         _Global.BestScore = _Game.score;
 
@@ -52,6 +52,9 @@ public class Panel_Settle : MonoBehaviour
 
     private void OnEnable()
     {
+        image_Avatar.sprite = _Sprite.Avatar.GetSprite(_Global.rxAvatar.Value);
+        // OnEnable runs on every opening, so the mark follows each match's result.
+        obj_BestScore.SetActive(_Game.score >= _Global.BestScore);
         text_Coins.text = _Global.rxCoins.Value.ToString();
         // The coin reward is score / 10 with integer division, e.g. 57 gives +5.
         text_CoinsPlus.text = "+" + (_Game.score / 10).ToString();
@@ -68,14 +71,6 @@ public class Panel_Settle : MonoBehaviour
             imange_ResurrectLock.gameObject.SetActive(false);
             button_Resurrect.interactable = true;
         }
-    }
-
-    private void Start()
-    {
-        image_Avatar.sprite = _Sprite.Avatar.GetSprite(_Global.rxAvatar.Value);
-        // Start runs only on the first activation, so avatar and best-score mark are not refreshed
-        // when the panel opens again.
-        obj_BestScore.SetActive(_Game.score >= _Global.BestScore);
     }
 
     public void OnClickResurrect()

@@ -321,6 +321,7 @@ public class GameTests : SceneTest
 
         Kill(player, enemy);
         Assert.Equal("13", Text(Settle + "text_Score"));
+        Assert.False(Shown(Settle + "obj_BestScore"));
         Assert.True(Shown(Settle + "button_Resurrect/imange_ResurrectLock"));
         Click(Settle + "button_Resurrect");
         Host.Run(0.2f);

@@ -202,9 +202,9 @@ public abstract class CharacterBase : MonoBehaviour, IMicroState<CharacterBase>
 		public override IEnumerator EnterState()
 		{
 			Owner.anim_body.SetColor(new Color(1f, 1f, 1f, 0.4f));
-			// Layer 11 is used while dizzy and 8 is restored in ExitState. The dead state and
+			// Field_Only is used while dizzy and Character is restored in ExitState. The dead state and
 			// Rebirth use the same pair, so change them together.
-			Owner.coll_body.gameObject.layer = 11;
+			Owner.coll_body.gameObject.layer = (int)Layer.Field_Only;
 			Owner.PlayAudio(AudioClipEnum.BeHit);
 			timer = maxTime;
 			while(timer > 0f)
@@ -234,7 +234,7 @@ public abstract class CharacterBase : MonoBehaviour, IMicroState<CharacterBase>
 		{
 			Owner.anim_body.SetColor(Color.white);
 			Owner.icon_Dizzy.fillAmount = 0f;
-			Owner.coll_body.gameObject.layer = 8;
+			Owner.coll_body.gameObject.layer = (int)Layer.Character;
 		}
 	}
 
@@ -247,7 +247,7 @@ public abstract class CharacterBase : MonoBehaviour, IMicroState<CharacterBase>
 
 		public override IEnumerator EnterState()
 		{
-			Owner.coll_body.gameObject.layer = 11;
+			Owner.coll_body.gameObject.layer = (int)Layer.Field_Only;
 			Owner.PlayAudio(AudioClipEnum.BeHit);
 			Owner.anim_body.SetColor(new Color(1f, 1f, 1f, 0.4f));
 			// Stays faded for 3 s, then shows the shield and resets (full balloons, random spot,
@@ -485,7 +485,7 @@ public abstract class CharacterBase : MonoBehaviour, IMicroState<CharacterBase>
 
 		isInWater = false;
 		icon_Shield.gameObject.SetActive(false);
-		coll_body.gameObject.layer = 8;
+		coll_body.gameObject.layer = (int)Layer.Character;
 		rb.bodyType = RigidbodyType2D.Dynamic;
 		anim_body.SetColor(Color.white);
 		this.SetState(State_Free);

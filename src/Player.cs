@@ -107,7 +107,7 @@ public class Player : CharacterBase
 		/// </summary>
 		public override IEnumerator EnterState()
 		{
-			Owner.coll_body.gameObject.layer = 11;
+			Owner.coll_body.gameObject.layer = (int)Layer.Field_Only;
 			Owner.PlayAudio(AudioClipEnum.BeHit);
 			Owner.anim_body.SetColor(new Color(1f, 1f, 1f, 0.4f));
 			yield return new WaitForSeconds(0.8f);

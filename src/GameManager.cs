@@ -133,13 +133,13 @@ public class GameManager : IInitializable, IDisposable
 
 
         // Observable读取Unity中的事件，将之转化为一种可流动的数据
-        var bir = Observable.Where(
+        var playTicks = Observable.Where(
             Observable.Interval(TimeSpan.FromSeconds(1)),
             _ => _Game.rxState.Value == GameState.Play);
 
 
 
-        bir.Subscribe(_ =>
+        playTicks.Subscribe(_ =>
         {
             // With the default 180: stars spawn while time > 150, enemies gain 2 while > 120, and
             // 5 after that.
@@ -177,7 +177,6 @@ public class GameManager : IInitializable, IDisposable
                 }
                 else
                 {
-                    var position = enemy.transform.position;
                     enemy._Data.rxScore.Value += 5;
                 }
             }

@@ -125,10 +125,7 @@ public class Player : CharacterBase
 	{
 		// Only true values pass, so writing false does not re-arm the throttle.
 		rxRotating
-			.Where(v => {
-				bool bValue = true;
-				return v == bValue;
-			})
+			.Where(v => v)
 			.Throttle(System.TimeSpan.FromSeconds(0.5))
 			.Subscribe(_ => rxRotating.Value = false);
 

@@ -470,7 +470,7 @@ public abstract class CharacterBase : MonoBehaviour, IMicroState<CharacterBase>
 		rb.velocity = velocityScale * new Vector2(DirX * VelocityX, VelocityY);
 	}
 
-	public virtual void PlayAudio(AudioClipEnum cilp)
+	public virtual void PlayAudio(AudioClipEnum clip)
 	{}
 
 	public void FacingRight(bool value)

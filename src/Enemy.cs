@@ -102,8 +102,8 @@ public class Enemy : CharacterBase
 		tran_body.Rotate(0f, 0f, DirX * rotateSpeed * Time.deltaTime);
 	}
 
-	public override void PlayAudio(AudioClipEnum cilp)
+	public override void PlayAudio(AudioClipEnum clip)
 	{
-		_SoundPlayer.Play(cilp);
+		_SoundPlayer.Play(clip);
 	}
 }

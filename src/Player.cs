@@ -193,8 +193,8 @@ public class Player : CharacterBase
 		rb.velocity = velocityScale * new Vector2(DirX * VelocityX, this.VelocityY);
 	}
 
-	public override void PlayAudio(AudioClipEnum cilp)
+	public override void PlayAudio(AudioClipEnum clip)
 	{
-		_SoundPlayer.Play(cilp);
+		_SoundPlayer.Play(clip);
 	}
 }

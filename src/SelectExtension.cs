@@ -22,7 +22,7 @@ public static class SelectExtension
         {
             if (num > 0)
             {
-                float rate = (float)num / (float)i;
+                float rate = (float)num / i;
                 if (UnityEngine.Random.value <= rate)
                 {
                     listresult.Add(source[i - 1]);
@@ -45,7 +45,7 @@ public static class SelectExtension
         {
             if (num > 0)
             {
-                float rate = (float)num / (float)i;
+                float rate = (float)num / i;
                 if (UnityEngine.Random.value <= rate)
                 {
                     listresult.Add(source[i - 1]);
@@ -66,7 +66,7 @@ public static class SelectExtension
         {
             if (num > 0)
             {
-                float rate = (float)num / (float)i;
+                float rate = (float)num / i;
                 if (UnityEngine.Random.value <= rate)
                 {
                     listresult.Add(source[i - 1]);
@@ -89,7 +89,7 @@ public static class SelectExtension
         {
             if (num > 0)
             {
-                float rate = (float)num / (float)i;
+                float rate = (float)num / i;
                 if (UnityEngine.Random.value <= rate)
                 {
                     listresult.Add(source[i - 1]);
